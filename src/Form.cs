@@ -691,14 +691,18 @@ namespace ElleLin.DotNetResizer
 						modifiedSize = true;
 					}
 					// A Form here is an MDI child; it lays out its own children with its own
-					// settings. Any other control scales its font and passes the same settings
-					// down. Children are visited only when this control's size was written.
+					// settings. Any other control passes the same settings down, then scales its
+					// font, which children scaled by then no longer inherit, so their font ratios
+					// stay. Children are visited only when this control's size was written.
 					if (modifiedSize) {
 						if (control is Form) {
 							if (!showChanges) {
 								Update();
 							}
 						} else {
+							foreach (Control child in control.Controls) {
+								ControlBroker.Get(child).Update(preserveAspectRatio, reallocateMDIChildren, resizeMDIChildren, disableControlAnchors, disableTextBoxAutoSize, labelAutoEllipsis, contentsReallocationMode, contentsResizeMode, contentsFontResizeMode);
+							}
 							if (contentsFontResizeMode == ContentsFontResizeMode.ControlSelected && fontResizeMode == FontResizeMode.Enabled || contentsFontResizeMode == ContentsFontResizeMode.Enabled) {
 								double fw = Convert.ToDouble(fontSizeWidth) * Convert.ToDouble(w);
 								double fh = Convert.ToDouble(fontSizeHeight) * Convert.ToDouble(h);
@@ -706,9 +710,6 @@ namespace ElleLin.DotNetResizer
 								// estimates, floored at 0.1 because a Font needs a positive size.
 								// For example, 0.05 × 300 = 15 and 0.5 × 20 = 10 give 10.
 								control.Font = new Font(control.Font.FontFamily, Convert.ToSingle(Math.Max(Math.Min(fw, fh), 0.1)), control.Font.Style, control.Font.Unit, control.Font.GdiCharSet, control.Font.GdiVerticalFont);
-							}
-							foreach (Control child in control.Controls) {
-								ControlBroker.Get(child).Update(preserveAspectRatio, reallocateMDIChildren, resizeMDIChildren, disableControlAnchors, disableTextBoxAutoSize, labelAutoEllipsis, contentsReallocationMode, contentsResizeMode, contentsFontResizeMode);
 							}
 						}
 					}
