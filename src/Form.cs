@@ -313,8 +313,15 @@ namespace ElleLin.DotNetResizer
 		private void OnDispose(object sender, EventArgs e)
 		{
 			// The static registry holds strong references, so the entry is dropped when the
-			// control is disposed.
+			// control is disposed. The mask is out of the form's controls between drags, so it is
+			// disposed here with its picture, which drops its own entry too.
 			ControlBroker.Remove(control);
+			if (capture != null) {
+				if (capture.Image != null) {
+					capture.Image.Dispose();
+				}
+				capture.Dispose();
+			}
 			if (onControlAdded != null) {
 				control.ControlAdded -= onControlAdded;
 			}
@@ -365,6 +372,10 @@ namespace ElleLin.DotNetResizer
 				capture.SizeMode = PictureBoxSizeMode.StretchImage;
 				capture.BringToFront();
 				Point origin = new Point(0, 0);
+				// The previous drag's picture is released before it is replaced.
+				if (capture.Image != null) {
+					capture.Image.Dispose();
+				}
 				capture.Image = ScreenShot.Capture(control.PointToScreen(origin).X, control.PointToScreen(origin).Y, capture.Width, capture.Height);
 			}
 		}
