@@ -20,13 +20,13 @@ namespace ElleLin.DotNetResizer
 		public static extern IntPtr GetDesktopWindow();
 	
 		[DllImport(APIFILE, EntryPoint="GetDC")]
-		public static extern IntPtr GetDC(IntPtr ptr);
+		public static extern IntPtr GetDC(IntPtr hWnd);
 	
 		[DllImport(APIFILE, EntryPoint="GetSystemMetrics")]
-		public static extern int GetSystemMetrics(int abc);
+		public static extern int GetSystemMetrics(int nIndex);
 
 		[DllImport(APIFILE, EntryPoint="GetWindowDC")]
-		public static extern IntPtr GetWindowDC(Int32 ptr);
+		public static extern IntPtr GetWindowDC(Int32 hWnd);
 		
 		[DllImport(APIFILE, EntryPoint="ReleaseDC")]
 		public static extern IntPtr ReleaseDC(IntPtr hWnd, IntPtr hDc);
