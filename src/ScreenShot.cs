@@ -39,9 +39,8 @@ namespace ElleLin.DotNetResizer {
             IntPtr hLocalBitmap = PlatformInvokeGDI32.SelectObject(hMemoryDC, hBitmap);
 
 
-            // SRCCOPY
             PlatformInvokeGDI32.BitBlt(hMemoryDC, 0, 0, width, height, hSourceDC, x, y,
-                0x00CC0020);
+                (int)CopyPixelOperation.SourceCopy);
 
             // hBitmap is selected out of the memory context before DeleteDC, so deleting the
             // context leaves the bitmap intact for FromHbitmap.
